@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace EnhancedPowerManagementDisableTool {
+	public partial class App : Application {
+	}
+}
