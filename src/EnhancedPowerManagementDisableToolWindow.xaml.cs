@@ -21,7 +21,7 @@ namespace EnhancedPowerManagementDisableTool {
 		public string CurrentSerialNumber
 		{
 			get { return (string)this.GetValue(CurrentSerialNumberProperty); }
-			set { this.SetValue(CurrentSerialNumberProperty, (object)value); }
+			set { this.SetValue(CurrentSerialNumberProperty, value); }
 		}
 
 		private void ButtonGenerateRegistryKeyClick(object sender, RoutedEventArgs e) {
